@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Base for shop panels; subclasses override the lifecycle hooks they need.
+/// </summary>
+public class ShopPanel : MonoBehaviour 
+{
+	public UnityAction<ShopPanel> buyItemEvent;
+
+	protected bool initialized;
+
+
+	public virtual void Initialize()
+	{
+		
+	}
+
+	public virtual void OnOpen()
+	{
+		
+	}
+
+	public virtual void OnClose()
+	{
+		
+	}
+
+	public virtual void OnChange()
+	{
+
+	}
+}
