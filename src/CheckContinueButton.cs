@@ -9,6 +9,7 @@ public class CheckContinueButton : MonoBehaviour {
 
 	void OnEnable()
 	{
+		reward = GetComponent<GBNHZbtnReward>();
 		// Shown only outside scene 0 and in free play.
 		if(SceneManager.GetActiveScene().buildIndex != 0 && MissionManager.Instance != null && !MissionManager.Instance.missionMode)
 		{

@@ -24,6 +24,7 @@ public class PeacefulAbility : PassiveAbility
     public override void Act()
 	{
 		base.Act();
+		SetRandomTime();
 		if(health == null)
 		{
 			// Without Health, passing this test keeps the creature at its own transform. With full

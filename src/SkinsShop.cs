@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// One row of the balance sheet; bonusStats and maxStats map to a skin's minValue and maxValue.

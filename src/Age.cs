@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A life stage, named by its asset name.
+/// </summary>
+public class Age : ScriptableObject
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The animal's normal attack; the super attack is usable only while this is active.
+/// </summary>
+public class AttackAbility : PassiveAbility
+{
+}

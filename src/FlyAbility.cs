@@ -1,0 +1,6 @@
+/// <summary>
+/// Flying movement.
+/// </summary>
+public class FlyAbility : MoveAbility
+{
+}

@@ -1,0 +1,179 @@
+// Stand-in for the Unity engine: Vector3, Quaternion, Color, Mathf, Random, Ray, RaycastHit, LayerMask.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z = 0)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
+		public static Vector3 zero => new Vector3(0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 up => new Vector3(0, 1);
+		public static Vector3 down => new Vector3(0, -1);
+		public static Vector3 forward => new Vector3(0, 0, 1);
+		public static Vector3 back => new Vector3(0, 0, -1);
+		public static Vector3 right => new Vector3(1, 0);
+		public static Vector3 left => new Vector3(-1, 0);
+		public float sqrMagnitude => x * x + y * y + z * z;
+		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator *(float d, Vector3 a) => a * d;
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals(object o) => o is Vector3 v && (x, y, z) == (v.x, v.y, v.z);
+		public override int GetHashCode() => (x, y, z).GetHashCode();
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
+		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static float Angle(Vector3 a, Vector3 b)
+		{
+			float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
+			return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
+		}
+	}
+
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+		public Quaternion(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
+		}
+		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z, a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
+			return v + q.w * t + Vector3.Cross(u, t);
+		}
+		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+		static Quaternion Axis(float a, int i)
+		{
+			float s = Mathf.Sin(a * Mathf.Deg2Rad / 2);
+			return new Quaternion(i == 0 ? s : 0, i == 1 ? s : 0, i == 2 ? s : 0, Mathf.Cos(a * Mathf.Deg2Rad / 2));
+		}
+		public static Quaternion Euler(float x, float y, float z) => Axis(y, 1) * Axis(x, 0) * Axis(z, 2);
+		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float s = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
+				bool g = Math.Abs(s) > 0.9999f;
+				float ey = g ? Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) : Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+				return new Vector3(Deg((float)Math.Asin(s)), Deg(ey), g ? 0 : Deg(Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+			}
+		}
+		static float Deg(float r) => (r * Mathf.Rad2Deg % 360 + 360) % 360;
+		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+		{
+			Vector3 f = forward.normalized, u = Vector3.Cross(f, Vector3.Cross(up, f));
+			Quaternion q = Euler(-(float)Math.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg, Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
+			Vector3 v = q * Vector3.up;
+			return f == Vector3.zero ? identity : u.sqrMagnitude < 1e-10f ? q : q * Axis(Mathf.Atan2(Vector3.Dot(Vector3.Cross(v, u), f), Vector3.Dot(v, u)) * Mathf.Rad2Deg, 2);
+		}
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a = 1)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+		public static Color white => new Color(1, 1, 1);
+		public static Color black => new Color(0, 0, 0);
+		public static Color clear => new Color(0, 0, 0, 0);
+		public static Color red => new Color(1, 0, 0);
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity;
+		public static float Abs(float f) => Math.Abs(f);
+		public static int Abs(int f) => Math.Abs(f);
+		public static float Min(float a, float b) => a < b ? a : b;
+		public static int Min(int a, int b) => a < b ? a : b;
+		public static float Max(float a, float b) => a > b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
+		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static float Clamp01(float v) => Clamp(v, 0, 1);
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Cos(float f) => (float)Math.Cos(f);
+		public static float Sqrt(float f) => (float)Math.Sqrt(f);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Sign(float f) => f >= 0 ? 1 : -1;
+		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-44f);
+	}
+
+	public static class Random
+	{
+		static System.Random rng = new System.Random();
+		public static void InitState(int seed) => rng = new System.Random(seed);
+		public static float value => rng.Next(0, 16777217) / 16777216f;
+		public static float Range(float min, float max) => min + value * (max - min);
+		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+	}
+
+	public struct Ray
+	{
+		Vector3 d;
+		public Vector3 origin;
+		public Vector3 direction { get => d; set => d = value.normalized; }
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			d = direction.normalized;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform => collider == null ? null : collider.transform;
+	}
+
+	public struct LayerMask
+	{
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "InHome", "Ground", "Animal" };
+		public int value;
+		public static implicit operator int(LayerMask m) => m.value;
+		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+		public static int NameToLayer(string n) => n == null ? -1 : Array.IndexOf(names, n);
+		public static int GetMask(params string[] n)
+		{
+			int m = 0;
+			foreach (string s in n)
+				if (NameToLayer(s) >= 0)
+					m |= 1 << NameToLayer(s);
+			return m;
+		}
+	}
+}
