@@ -59,6 +59,7 @@ public static class GameScene
 			go.transform.parent = parent.transform;
 		}
 		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localRotation = Quaternion.identity;
 		go.SetActive(active);
 		return go;
 	}
@@ -230,7 +231,7 @@ public static class GameScene
 		family.childsCount = 1;
 
 		// The animals: an ally cub, a peaceful deer, a wall-climbing lizard, an aggressive wolf and a human.
-		Animal cub = Animal<Animal>("Cub", 0, 13, 2, 0, Vector3.one * 0.6f);
+		Animal cub = Animal<Animal>("AllyCub", 0, 13, 2, 0, Vector3.one * 0.6f);
 		Stat<Health>(cub, 30);
 		Ab<MoveAbility>(cub, 0.02f);
 		AllyAbility ally = Ab<AllyAbility>(cub);

@@ -49,9 +49,7 @@ namespace UnityEngine
 				Starts();
 				Each("Update");
 				foreach (Coroutine c in cos.ToArray())
-					if (!c.done && (c.o.destroyed || !c.o.go.activeInHierarchy))
-						c.done = true;
-					else if (!c.done && frame >= c.frame && (c.wait == null || c.wait.done) && clock + 1e-5 >= c.at)
+					if (!c.done && frame >= c.frame && (c.wait == null || c.wait.done) && clock + 1e-5 >= c.at)
 						Step(c);
 				cos.RemoveAll(c => c.done);
 				foreach ((Object o, double t) d in doomed.ToArray())

@@ -17,13 +17,11 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static int errorCount;
-		public static string lastError;
 		public static void Log(object message) => Console.Out.WriteLine(message ?? "Null");
 		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
 		public static void LogError(object message)
 		{
 			errorCount++;
-			lastError = "" + message;
 			Console.Out.WriteLine("Error: " + message);
 		}
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
@@ -102,7 +100,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip)
 		{
 			played.Add(clip);
-			Debug.Log("Sound: " + (clip == null ? "none" : clip.name) + " on " + name);
+			Debug.Log("Sound: " + clip + " on " + name);
 		}
 	}
 
@@ -129,7 +127,7 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) => name = width + "x" + height;
+		public RenderTexture(int width, int height, int depth) { }
 	}
 
 	public class AudioClip : Object { }
@@ -160,7 +158,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	[AttributeUsage(AttributeTargets.Field)]
 	public abstract class PropertyAttribute : Attribute { }
 
 	public class HeaderAttribute : PropertyAttribute
@@ -178,8 +176,8 @@ namespace UnityEngine
 		{
 			if (a != null)
 				s += "(" + string.Join(", ", Array.ConvertAll(a, x => x is AndroidJavaObject j ? j.name : Convert.ToString(x, CultureInfo.InvariantCulture))) + ")";
-			calls.Add(name + "." + s);
-			Debug.Log("Android: " + name + "." + s);
+			calls.Add(s = name + "." + s);
+			Debug.Log("Android: " + s);
 		}
 		public T GetStatic<T>(string fieldName)
 		{

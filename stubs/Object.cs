@@ -98,10 +98,12 @@ namespace UnityEngine
 		{
 			r = v;
 			Type vt = v?.GetType();
-			if (v is Object o)
+			Delegate f = v as Delegate;
+			Object o = v as Object ?? f?.Target as Object;
+			if (!(o is null) || f != null)
 			{
-				if (m != null && m.TryGetValue(o, out Object x))
-					r = x;
+				if (!(o is null) && m != null && m.TryGetValue(o, out Object k))
+					r = f == null ? k : Delegate.CreateDelegate(vt, k, f.Method);
 			}
 			else if (v is Array a)
 			{
@@ -118,7 +120,7 @@ namespace UnityEngine
 					n.Add(Map(x, m, depth, out object e) ? e : null);
 				r = n;
 			}
-			else if (!(v == null || v is string || v is Delegate || vt.IsValueType))
+			else if (!(v == null || v is string || vt.IsValueType))
 			{
 				if (!vt.IsDefined(typeof(SerializableAttribute), false) || vt.Assembly == typeof(object).Assembly || depth > 7)
 					return false;

@@ -164,10 +164,9 @@ namespace UnityEngine
 
 		static void Pair((Collider a, Collider b) p, string m)
 		{
-			if (Live(p.a) && Live(p.b))
-				Engine.SendAll(p.a.gameObject, m, p.b);
-			if (Live(p.a) && Live(p.b))
-				Engine.SendAll(p.b.gameObject, m, p.a);
+			foreach ((Collider a, Collider b) q in new[] { p, (p.b, p.a) })
+				if (Live(q.a) && Live(q.b))
+					Engine.SendAll(q.a.gameObject, m, q.b);
 		}
 
 		static bool Overlap(float[] a, float[] b)

@@ -11,33 +11,31 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get => p; set => SetParent(value); }
-		public void SetParent(Transform np, bool worldPositionStays = true)
+		public Transform parent
 		{
-			if (ReferenceEquals(p, np))
-				return;
-			GameObject g = gameObject;
-			bool was = g.activeInHierarchy;
-			Vector3 wp = position, s = lossyScale;
-			Quaternion wr = rotation;
-			if (p is null)
-				Engine.Roots.Remove(g);
-			else
-				p.kids.Remove(this);
-			p = np;
-			if (np is null)
-				Engine.Roots.Add(g);
-			else
-				np.kids.Add(this);
-			if (worldPositionStays)
+			get => p;
+			set
 			{
+				if (ReferenceEquals(p, value))
+					return;
+				GameObject g = gameObject;
+				bool was = g.activeInHierarchy;
+				Vector3 wp = position, s = lossyScale, ps = value is null ? Vector3.one : value.lossyScale;
+				Quaternion wr = rotation;
+				if (p is null)
+					Engine.Roots.Remove(g);
+				else
+					p.kids.Remove(this);
+				if ((p = value) is null)
+					Engine.Roots.Add(g);
+				else
+					p.kids.Add(this);
 				position = wp;
 				rotation = wr;
-				Vector3 ps = np is null ? Vector3.one : np.lossyScale;
 				localScale = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
+				if (was != g.activeInHierarchy)
+					Engine.Activate(g, !was);
 			}
-			if (was != g.activeInHierarchy)
-				Engine.Activate(g, !was);
 		}
 		public int childCount => kids.Count;
 		public Transform GetChild(int index) => kids[index];

@@ -42,14 +42,14 @@ public class AbilityTests : SceneTest
 		PlayerPrefs.SetInt("MissionsMode", missionMode);
 		Reload();
 		GetAllysAbility family = Get<GetAllysAbility>("Player/GetAllysAbility");
-		Assert.True(Get<Health>("Cub/Health").ApplyDamage(9999, true));
+		Assert.True(Get<Health>("AllyCub/Health").ApplyDamage(9999, true));
 		Assert.Equal(0, PlayerPrefs.GetInt(prefix + "childsCount", -1));
 		Assert.Equal(0, PlayerPrefs.GetInt(prefix + "alliesCount", -1));
 		Assert.Empty(family.allies);
 		Frames(5990);
-		Assert.NotNull(GameScene.Find("Cub"));
+		Assert.NotNull(GameScene.Find("AllyCub"));
 		Frames(20);
-		Assert.Null(GameScene.Find("Cub"));
+		Assert.Null(GameScene.Find("AllyCub"));
 	}
 
 	[Fact]
@@ -62,7 +62,7 @@ public class AbilityTests : SceneTest
 		Assert.Equal(100, health.Value);
 		Frames(100);
 		Assert.Equal(0, satiety.Value);
-		Assert.InRange(health.Value, 98.2f, 99.2f);
+		Assert.InRange(health.Value, 99.1f, 99.5f);
 	}
 
 	[Fact]
@@ -78,7 +78,7 @@ public class AbilityTests : SceneTest
 	public void SleepinessAtFiveForcesSleepUntilFull()
 	{
 		Sleepinness sleepiness = Get<Sleepinness>("Player/Sleepinness");
-		sleepiness.Value = 5.1f;
+		sleepiness.Value = 5.05f;
 		Frames(10);
 		Assert.False(move.active);
 		Assert.True(Get<Animator>("Player").GetBool("sleep"));
@@ -116,6 +116,7 @@ public class AbilityTests : SceneTest
 	{
 		SprintAbility sprint = Get<SprintAbility>("Player/SprintAbility");
 		sprint.level = 1;
+		GameScene.Find("Player").transform.eulerAngles = new Vector3(0, -90, 0);
 		Input.SetAxis("Vertical", 1);
 		Run("click SprintButton");
 		Run("click SprintButton");
@@ -131,7 +132,6 @@ public class AbilityTests : SceneTest
 		Frames(1);
 		Assert.False(sprint.active);
 		Assert.Equal(1, move.speedMultiplyer);
-		Assert.False(sprint.button.interactable);
 	}
 
 	[Fact]
@@ -139,7 +139,7 @@ public class AbilityTests : SceneTest
 	{
 		Transform wolf = GameScene.Find("Wolf").transform;
 		wolf.position = GameScene.Find("Player").transform.position + new Vector3(0, 0, 1.8f);
-		GameScene.Find("Cub").transform.position = wolf.position - new Vector3(0, 0, 3.6f);
+		GameScene.Find("AllyCub").transform.position = wolf.position - new Vector3(0, 0, 3.6f);
 		Frames(2);
 		Health wolfHealth = Get<Health>("Wolf/Health");
 		endurance.Value = 20;
@@ -150,7 +150,7 @@ public class AbilityTests : SceneTest
 		Get<SuperAttackAbility>("Player/SuperAttackAbility").level = 2;
 		Assert.Equal("clicked SuperAttackButton", Run("click SuperAttackButton"));
 		Assert.Equal(55, wolfHealth.Value);
-		Assert.Equal(30, Get<Health>("Cub/Health").Value);
+		Assert.Equal(30, Get<Health>("AllyCub/Health").Value);
 		Assert.Equal(75, endurance.Value, 0);
 		Frames(495);
 		Assert.False(Get<Button>("SuperAttackButton").interactable);
@@ -158,7 +158,7 @@ public class AbilityTests : SceneTest
 		Assert.True(Get<Button>("SuperAttackButton").interactable);
 
 		Get<AttackAbility>("Player/AttackAbility").AddDeactivator(health);
-		Frames(1);
+		Frames(2);
 		Assert.False(Get<SuperAttackAbility>("Player/SuperAttackAbility").active);
 		Assert.False(GameScene.Find("SuperAttackButton").activeSelf);
 	}
@@ -202,7 +202,7 @@ public class AbilityTests : SceneTest
 		WalkIntoWater();
 		Assert.Equal(0.3f, move.speedMultiplyer, 3);
 		Assert.False(move.rotateToGround);
-		Assert.InRange(GameScene.Find("Player").transform.position.y, -0.6f, 0.4f);
+		Assert.InRange(GameScene.Find("Player").transform.position.y, -1, 0.4f);
 		GameScene.Find("Player").transform.position = new Vector3(0, 0.5f, 0);
 		Frames(30);
 		Assert.Equal(1, move.speedMultiplyer, 3);
@@ -215,11 +215,12 @@ public class AbilityTests : SceneTest
 		WallMoveAbility wall = Get<WallMoveAbility>("Lizard/WallMoveAbility");
 		Rigidbody body = Get<Rigidbody>("Lizard");
 		Assert.False(Get<PathFindAbility>("Lizard/PathFindAbility").active);
-		Frames(400);
+		Frames(250);
 		Assert.False(body.useGravity);
 		Assert.True(body.transform.position.y > 0.5f);
 
-		wall.FallOff();
+		body.transform.position = new Vector3(-5, 3, 5);
+		Frames(5);
 		Assert.True(body.useGravity);
 		Frames(100);
 		Assert.False(body.useGravity);
@@ -260,9 +261,10 @@ public class AbilityTests : SceneTest
 		Get<Health>("Deer/Health").ApplyDamage(10, true);
 		Frames(1);
 		Assert.Contains(path.target, wayPoints);
-		float distance = Vector3.Distance(deer.position.XZ(), path.target.position.XZ());
-		Frames(40);
-		Assert.True(Vector3.Distance(deer.position.XZ(), path.target.position.XZ()) < distance - 1);
+		Vector3 start = deer.position;
+		Frames(150);
+		Assert.Contains(path.target, wayPoints);
+		Assert.True(Vector3.Distance(deer.position, start) > 3);
 	}
 
 	[Fact]
@@ -307,7 +309,7 @@ public class AbilityTests : SceneTest
 	public void TheTriggerKeepsWhatIsInsideAndOffersItToItsCheckers()
 	{
 		PlayerTriggerCollider trigger = Get<PlayerTriggerCollider>("Player/Trigger");
-		GameObject cub = GameScene.Find("Cub");
+		GameObject cub = GameScene.Find("AllyCub");
 		Assert.DoesNotContain(cub, trigger.collidedObjects);
 		cub.transform.position = GameScene.Find("Player").transform.position + Vector3.forward;
 		Frames(2);

@@ -10,6 +10,7 @@ public abstract class SceneTest
 {
 	protected SceneTest()
 	{
+		Engine.UnloadScene();
 		PlayerPrefs.DeleteAll();
 		CoolTool.Ads = false;
 		Input.SetAxis("Vertical", 0);
