@@ -13,6 +13,8 @@ public static class Program
 {
 	public static void Main()
 	{
+		// The ad network of this run has a rewarded video ready.
+		CoolTool.Ads = true;
 		GameScene.Load();
 		Engine.Frames(1);
 		Console.WriteLine("Scene 1 loaded. Commands: frames N | axis NAME VALUE | click PATH | send PATH METHOD [ARGS] | show PATH | quit");
