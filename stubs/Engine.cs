@@ -10,240 +10,240 @@ namespace UnityEngine
 	{
 		public static List<GameObject> Roots = new List<GameObject>();
 		static int frame;
-		static double clock, fixedAcc;
-		static List<MonoBehaviour> pending = new List<MonoBehaviour>();
-		static List<Coroutine> cos = new List<Coroutine>();
-		static List<(Object o, double t)> doomed = new List<(Object, double)>();
-		static Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
+		static double clock, fixedBacklog;
+		static List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
+		static List<Coroutine> coroutines = new List<Coroutine>();
+		static List<(Object target, double time)> destroyQueue = new List<(Object, double)>();
+		static Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
 		public static void LoadScene(int buildIndex, GameObject root)
 		{
-			SceneManagement.SceneManager.index = buildIndex;
+			SceneManagement.SceneManager.activeBuildIndex = buildIndex;
 			root.SetActive(true);
 		}
 
 		public static void UnloadScene()
 		{
-			foreach (GameObject g in Roots.ToArray())
-				Kill(g);
-			doomed.Clear();
-			cos.Clear();
-			pending.Clear();
-			Physics.pairs.Clear();
+			foreach (GameObject root in Roots.ToArray())
+				DestroyNow(root);
+			destroyQueue.Clear();
+			coroutines.Clear();
+			unstarted.Clear();
+			Physics.triggerPairs.Clear();
 		}
 
-		public static void Frames(int n)
+		public static void Frames(int count)
 		{
-			for (int i = 0; i < n; i++)
+			for (int i = 0; i < count; i++)
 			{
 				frame++;
 				Time.deltaTime = 0.02f * Time.timeScale;
 				Time.time = (float)(clock += Time.deltaTime);
 				Time.realtimeSinceStartup = frame * 0.02f;
-				Starts();
-				for (fixedAcc += Time.deltaTime; fixedAcc > 0.0199; fixedAcc -= 0.02)
+				RunStarts();
+				for (fixedBacklog += Time.deltaTime; fixedBacklog > 0.0199; fixedBacklog -= 0.02)
 				{
-					Each("FixedUpdate");
+					Broadcast("FixedUpdate");
 					Physics.Step(0.02f);
 				}
-				Starts();
-				Each("Update");
-				foreach (Coroutine c in cos.ToArray())
-					if (!c.done && frame >= c.frame && (c.wait == null || c.wait.done) && clock + 1e-5 >= c.at)
-						Step(c);
-				cos.RemoveAll(c => c.done);
-				foreach ((Object o, double t) d in doomed.ToArray())
-					if (d.t <= clock + 1e-5)
+				RunStarts();
+				Broadcast("Update");
+				foreach (Coroutine coroutine in coroutines.ToArray())
+					if (!coroutine.done && frame >= coroutine.resumeFrame && (coroutine.wait == null || coroutine.wait.done) && clock + 1e-5 >= coroutine.resumeTime)
+						Advance(coroutine);
+				coroutines.RemoveAll(c => c.done);
+				foreach ((Object target, double time) entry in destroyQueue.ToArray())
+					if (entry.time <= clock + 1e-5)
 					{
-						doomed.Remove(d);
-						Kill(d.o);
+						destroyQueue.Remove(entry);
+						DestroyNow(entry.target);
 					}
 			}
 		}
 
-		static void Starts()
+		static void RunStarts()
 		{
-			foreach (MonoBehaviour m in pending.ToArray())
-				if (m.destroyed || m.isActiveAndEnabled)
+			foreach (MonoBehaviour behaviour in unstarted.ToArray())
+				if (behaviour.destroyed || behaviour.isActiveAndEnabled)
 				{
-					pending.Remove(m);
-					if (!m.destroyed)
-						Send(m, "Start");
+					unstarted.Remove(behaviour);
+					if (!behaviour.destroyed)
+						Send(behaviour, "Start");
 				}
 		}
 
-		static void Each(string msg)
+		static void Broadcast(string message)
 		{
-			foreach (MonoBehaviour m in All<MonoBehaviour>())
-				if (!pending.Contains(m) && !m.destroyed && m.isActiveAndEnabled)
-					Send(m, msg);
+			foreach (MonoBehaviour behaviour in All<MonoBehaviour>())
+				if (!unstarted.Contains(behaviour) && !behaviour.destroyed && behaviour.isActiveAndEnabled)
+					Send(behaviour, message);
 		}
 
-		internal static void Walk(GameObject g, bool inactive, Action<GameObject> f)
+		internal static void Walk(GameObject node, bool includeInactive, Action<GameObject> visit)
 		{
-			if (!inactive && !g.active)
+			if (!includeInactive && !node.active)
 				return;
-			f(g);
-			foreach (Transform t in g.transform.kids.ToArray())
-				Walk(t.gameObject, inactive, f);
+			visit(node);
+			foreach (Transform child in node.transform.children.ToArray())
+				Walk(child.gameObject, includeInactive, visit);
 		}
 
 		internal static List<T> All<T>()
 		{
-			List<T> l = new List<T>();
-			foreach (GameObject r in Roots.ToArray())
-				Walk(r, false, g => l.AddRange(g.GetComponents<T>()));
-			return l;
+			List<T> result = new List<T>();
+			foreach (GameObject root in Roots.ToArray())
+				Walk(root, false, g => result.AddRange(g.GetComponents<T>()));
+			return result;
 		}
 
-		internal static bool Send(Component c, string m, object arg = null)
+		internal static bool Send(Component component, string methodName, object value = null)
 		{
-			MethodInfo mi;
-			if (!cache.TryGetValue((c.GetType(), m), out mi))
+			MethodInfo method;
+			if (!methodCache.TryGetValue((component.GetType(), methodName), out method))
 			{
-				for (Type t = c.GetType(); t != null && mi == null; t = t.BaseType)
-					mi = Array.Find(t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), x => x.Name == m && x.GetParameters().Length <= 1);
-				cache[(c.GetType(), m)] = mi;
+				for (Type type = component.GetType(); type != null && method == null; type = type.BaseType)
+					method = Array.Find(type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), m => m.Name == methodName && m.GetParameters().Length <= 1);
+				methodCache[(component.GetType(), methodName)] = method;
 			}
-			if (mi == null)
+			if (method == null)
 				return false;
 			try
 			{
-				if (mi.Invoke(c, mi.GetParameters().Length == 1 ? new object[] { arg } : null) is IEnumerator e)
-					((MonoBehaviour)c).StartCoroutine(e);
+				if (method.Invoke(component, method.GetParameters().Length == 1 ? new object[] { value } : null) is IEnumerator routine)
+					((MonoBehaviour)component).StartCoroutine(routine);
 			}
-			catch (Exception e)
+			catch (Exception exception)
 			{
-				Debug.LogError(e is TargetInvocationException ? e.InnerException : e);
+				Debug.LogError(exception is TargetInvocationException ? exception.InnerException : exception);
 			}
 			return true;
 		}
 
-		internal static void SendAll(GameObject g, string m, object arg)
+		internal static void SendAll(GameObject target, string methodName, object value)
 		{
-			foreach (Component c in g.comps.ToArray())
-				if (c is MonoBehaviour && !c.destroyed)
-					Send(c, m, arg);
+			foreach (Component component in target.components.ToArray())
+				if (component is MonoBehaviour && !component.destroyed)
+					Send(component, methodName, value);
 		}
 
-		internal static void Wake(Component c)
+		internal static void Wake(Component component)
 		{
-			if (!c.awoken)
+			if (!component.awoken)
 			{
-				c.awoken = true;
-				if (c is MonoBehaviour m)
-					pending.Add(m);
-				Send(c, "Awake");
+				component.awoken = true;
+				if (component is MonoBehaviour monoBehaviour)
+					unstarted.Add(monoBehaviour);
+				Send(component, "Awake");
 			}
-			if (c is Behaviour b && b.en && !c.on && !c.destroyed && c.go.activeInHierarchy)
+			if (component is Behaviour behaviour && behaviour.enabledFlag && !component.onEnableSent && !component.destroyed && component.owner.activeInHierarchy)
 			{
-				c.on = true;
-				Send(c, "OnEnable");
+				component.onEnableSent = true;
+				Send(component, "OnEnable");
 			}
 		}
 
-		static void Sleep(Component c)
+		static void Sleep(Component component)
 		{
-			if (c.on)
+			if (component.onEnableSent)
 			{
-				c.on = false;
-				Send(c, "OnDisable");
+				component.onEnableSent = false;
+				Send(component, "OnDisable");
 			}
-			foreach (Coroutine k in cos)
-				if (ReferenceEquals(k.o, c))
-					k.done = true;
+			foreach (Coroutine coroutine in coroutines)
+				if (ReferenceEquals(coroutine.owner, component))
+					coroutine.done = true;
 		}
 
-		internal static void Activate(GameObject g, bool on)
+		internal static void Activate(GameObject target, bool activating)
 		{
-			foreach (Component c in g.comps.ToArray())
-				if (on && !g.activeInHierarchy)
+			foreach (Component component in target.components.ToArray())
+				if (activating && !target.activeInHierarchy)
 					return;
-				else if (!c.destroyed && on)
-					Wake(c);
-				else if (!c.destroyed)
-					Sleep(c);
-			foreach (Transform t in g.transform.kids.ToArray())
-				if (t.gameObject.active)
-					Activate(t.gameObject, on);
+				else if (!component.destroyed && activating)
+					Wake(component);
+				else if (!component.destroyed)
+					Sleep(component);
+			foreach (Transform child in target.transform.children.ToArray())
+				if (child.gameObject.active)
+					Activate(child.gameObject, activating);
 		}
 
-		internal static void QueueDestroy(Object o, float t)
+		internal static void QueueDestroy(Object target, float delay)
 		{
-			if (!(o is null))
-				doomed.Add((o, clock + t));
+			if (!(target is null))
+				destroyQueue.Add((target, clock + delay));
 		}
 
-		static void Kill(Object o)
+		static void DestroyNow(Object target)
 		{
-			if (o is null || o.destroyed)
+			if (target is null || target.destroyed)
 				return;
-			if (o is GameObject g)
+			if (target is GameObject gameObject)
 			{
-				if (g.activeInHierarchy)
-					Activate(g, false);
-				Walk(g, true, x =>
+				if (gameObject.activeInHierarchy)
+					Activate(gameObject, false);
+				Walk(gameObject, true, node =>
 				{
-					foreach (Component c in x.comps.ToArray())
-						Gone(c);
-					x.destroyed = true;
+					foreach (Component component in node.components.ToArray())
+						DestroyComponent(component);
+					node.destroyed = true;
 				});
-				if (g.transform.p is null)
-					Roots.Remove(g);
+				if (gameObject.transform.parentTransform is null)
+					Roots.Remove(gameObject);
 				else
-					g.transform.p.kids.Remove(g.transform);
-				g.transform.p = null;
+					gameObject.transform.parentTransform.children.Remove(gameObject.transform);
+				gameObject.transform.parentTransform = null;
 			}
-			else if (o is Transform)
+			else if (target is Transform)
 				Debug.LogError("Destroying the transform component is not allowed.");
-			else if (o is Component c)
+			else if (target is Component component)
 			{
-				Gone(c);
-				c.go.comps.Remove(c);
+				DestroyComponent(component);
+				component.owner.components.Remove(component);
 			}
 			else
-				o.destroyed = true;
+				target.destroyed = true;
 		}
 
-		static void Gone(Component c)
+		static void DestroyComponent(Component component)
 		{
-			Sleep(c);
-			if (c.awoken && !c.destroyed)
-				Send(c, "OnDestroy");
-			c.destroyed = true;
+			Sleep(component);
+			if (component.awoken && !component.destroyed)
+				Send(component, "OnDestroy");
+			component.destroyed = true;
 		}
 
-		internal static Coroutine StartCo(MonoBehaviour b, IEnumerator e)
+		internal static Coroutine StartCoroutine(MonoBehaviour behaviour, IEnumerator routine)
 		{
-			if (!b.go.activeInHierarchy)
+			if (!behaviour.owner.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + behaviour.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { o = b, e = e };
-			cos.Add(c);
-			Step(c);
-			return c;
+			Coroutine coroutine = new Coroutine { owner = behaviour, routine = routine };
+			coroutines.Add(coroutine);
+			Advance(coroutine);
+			return coroutine;
 		}
 
-		static void Step(Coroutine c)
+		static void Advance(Coroutine coroutine)
 		{
 			try
 			{
-				if (!c.e.MoveNext())
-					c.done = true;
+				if (!coroutine.routine.MoveNext())
+					coroutine.done = true;
 			}
-			catch (Exception x)
+			catch (Exception exception)
 			{
-				c.done = true;
-				Debug.LogError(x);
+				coroutine.done = true;
+				Debug.LogError(exception);
 			}
-			if (c.done)
+			if (coroutine.done)
 				return;
-			object y = c.e.Current;
-			c.frame = frame + 1;
-			c.at = y is WaitForSeconds w ? clock + w.s : 0;
-			c.wait = y is IEnumerator ie ? StartCo(c.o, ie) : y as Coroutine;
+			object yielded = coroutine.routine.Current;
+			coroutine.resumeFrame = frame + 1;
+			coroutine.resumeTime = yielded is WaitForSeconds wait ? clock + wait.seconds : 0;
+			coroutine.wait = yielded is IEnumerator nested ? StartCoroutine(coroutine.owner, nested) : yielded as Coroutine;
 		}
 	}
 }

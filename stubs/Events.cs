@@ -12,13 +12,22 @@ namespace UnityEngine.Events
 	{
 		[SerializeField]
 		List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
+		public void AddListener(UnityAction call)
+		{
+			calls.Add(call);
+		}
+		public void RemoveListener(UnityAction call)
+		{
+			calls.Remove(call);
+		}
+		public void RemoveAllListeners()
+		{
+			calls.Clear();
+		}
 		public void Invoke()
 		{
-			foreach (UnityAction a in calls.ToArray())
-				a();
+			foreach (UnityAction call in calls.ToArray())
+				call();
 		}
 	}
 }

@@ -7,118 +7,118 @@ namespace UnityEngine
 {
 	public sealed class GameObject : Object
 	{
-		internal List<Component> comps = new List<Component>();
+		internal List<Component> components = new List<Component>();
 		internal bool active = true;
 		public int layer;
 		public Transform transform { get; }
 
 		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool root)
+		internal GameObject(string name, bool isRoot)
 		{
 			this.name = name;
 			Attach(transform = new Transform());
-			if (root)
+			if (isRoot)
 				Engine.Roots.Add(this);
 		}
-		internal void Attach(Component c)
+		internal void Attach(Component component)
 		{
-			c.go = this;
-			comps.Add(c);
+			component.owner = this;
+			components.Add(component);
 		}
 
 		public bool activeSelf => active;
-		public bool activeInHierarchy => active && (transform.p is null || transform.p.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => active && (transform.parentTransform is null || transform.parentTransform.gameObject.activeInHierarchy);
 		public void SetActive(bool value)
 		{
-			bool was = activeInHierarchy;
+			bool wasActive = activeInHierarchy;
 			active = value;
-			if (was != activeInHierarchy && !destroyed)
-				Engine.Activate(this, !was);
+			if (wasActive != activeInHierarchy && !destroyed)
+				Engine.Activate(this, !wasActive);
 		}
 
 		public T AddComponent<T>() where T : Component
 		{
-			T c = Activator.CreateInstance<T>();
-			Attach(c);
+			T component = Activator.CreateInstance<T>();
+			Attach(component);
 			if (activeInHierarchy)
-				Engine.Wake(c);
-			return c;
+				Engine.Wake(component);
+			return component;
 		}
 		public T GetComponent<T>() => Array.Find(GetComponents<T>(), c => true);
-		public Component GetComponent(Type type) => comps.Find(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => comps.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
+		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+		public T[] GetComponents<T>() => components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			List<T> l = new List<T>();
+			List<T> result = new List<T>();
 			if (includeInactive || activeInHierarchy)
-				Engine.Walk(this, includeInactive, g => l.AddRange(g.GetComponents<T>()));
-			return l.ToArray();
+				Engine.Walk(this, includeInactive, g => result.AddRange(g.GetComponents<T>()));
+			return result.ToArray();
 		}
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) => Array.Find(GetComponentsInChildren<Component>(includeInactive), type.IsInstanceOfType);
 
 		public static GameObject Find(string path)
 		{
-			string[] s = path.Trim('/').Split('/');
-			GameObject r = null;
+			string[] names = path.Trim('/').Split('/');
+			GameObject found = null;
 			foreach (GameObject root in Engine.Roots.ToArray())
-				Engine.Walk(root, false, g =>
+				Engine.Walk(root, false, candidate =>
 				{
-					Transform t = g.transform;
-					for (int i = s.Length - 1; i >= 0; i--, t = t.p)
-						if (t is null || t.gameObject.name != s[i])
+					Transform current = candidate.transform;
+					for (int i = names.Length - 1; i >= 0; i--, current = current.parentTransform)
+						if (current is null || current.gameObject.name != names[i])
 							return;
-					if (r is null && (!path.StartsWith("/") || t is null))
-						r = g;
+					if (found is null && (!path.StartsWith("/") || current is null))
+						found = candidate;
 				});
-			return r;
+			return found;
 		}
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null);
 		public void SendMessage(string methodName, object value)
 		{
-			bool any = false;
+			bool received = false;
 			if (activeInHierarchy)
-				foreach (Component c in comps.ToArray())
-					any |= c is MonoBehaviour && !c.destroyed && Engine.Send(c, methodName, value);
-			if (!any)
+				foreach (Component component in components.ToArray())
+					received |= component is MonoBehaviour && !component.destroyed && Engine.Send(component, methodName, value);
+			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
 	public class Component : Object
 	{
-		internal GameObject go;
-		internal bool awoken, on;
-		public GameObject gameObject => go;
-		public Transform transform => go.transform;
-		public override string name { get => go.name; set => go.name = value; }
-		public T GetComponent<T>() => go.GetComponent<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInChildren(Type t, bool includeInactive = false) => go.GetComponentInChildren(t, includeInactive);
+		internal GameObject owner;
+		internal bool awoken, onEnableSent;
+		public GameObject gameObject => owner;
+		public Transform transform => owner.transform;
+		public override string name { get => owner.name; set => owner.name = value; }
+		public T GetComponent<T>() => owner.GetComponent<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) => owner.GetComponentInChildren(type, includeInactive);
 	}
 
 	public class Behaviour : Component
 	{
-		internal bool en = true;
+		internal bool enabledFlag = true;
 		public bool enabled
 		{
-			get => en;
+			get => enabledFlag;
 			set
 			{
-				en = value;
-				if (awoken && !destroyed && go.activeInHierarchy && on != value)
+				enabledFlag = value;
+				if (awoken && !destroyed && owner.activeInHierarchy && onEnableSent != value)
 				{
-					on = value;
+					onEnableSent = value;
 					Engine.Send(this, value ? "OnEnable" : "OnDisable");
 				}
 			}
 		}
-		public bool isActiveAndEnabled => en && go.activeInHierarchy;
+		public bool isActiveAndEnabled => enabledFlag && owner.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCo(this, routine);
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null)
@@ -131,17 +131,17 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal MonoBehaviour o;
-		internal IEnumerator e;
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
 		internal Coroutine wait;
-		internal double at;
-		internal int frame;
+		internal double resumeTime;
+		internal int resumeFrame;
 		internal bool done;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
 	{
-		internal float s;
-		public WaitForSeconds(float seconds) => s = seconds;
+		internal float seconds;
+		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 			this.y = y;
 			this.z = z;
 		}
-		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
+		public float this[int index] => index == 0 ? x : index == 1 ? y : z;
 		public static Vector3 zero => new Vector3(0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1);
@@ -28,12 +28,12 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
-		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static Vector3 operator *(Vector3 a, float scalar) => new Vector3(a.x * scalar, a.y * scalar, a.z * scalar);
+		public static Vector3 operator *(float scalar, Vector3 a) => a * scalar;
+		public static Vector3 operator /(Vector3 a, float scalar) => new Vector3(a.x / scalar, a.y / scalar, a.z / scalar);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-		public override bool Equals(object o) => o is Vector3 v && (x, y, z) == (v.x, v.y, v.z);
+		public override bool Equals(object other) => other is Vector3 vector && (x, y, z) == (vector.x, vector.y, vector.z);
 		public override int GetHashCode() => (x, y, z).GetHashCode();
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
@@ -43,8 +43,8 @@ namespace UnityEngine
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Angle(Vector3 a, Vector3 b)
 		{
-			float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
-			return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
+			float magnitudes = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
+			return magnitudes < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / magnitudes, -1, 1)) * Mathf.Rad2Deg;
 		}
 	}
 
@@ -60,37 +60,37 @@ namespace UnityEngine
 		}
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z, a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		public static Vector3 operator *(Quaternion q, Vector3 v)
+		public static Vector3 operator *(Quaternion rotation, Vector3 point)
 		{
-			Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
-			return v + q.w * t + Vector3.Cross(u, t);
+			Vector3 axis = new Vector3(rotation.x, rotation.y, rotation.z), twiceCross = 2 * Vector3.Cross(axis, point);
+			return point + rotation.w * twiceCross + Vector3.Cross(axis, twiceCross);
 		}
-		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-		static Quaternion Axis(float a, int i)
+		public static Quaternion Inverse(Quaternion rotation) => new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
+		static Quaternion AroundAxis(float degrees, int axis)
 		{
-			float s = Mathf.Sin(a * Mathf.Deg2Rad / 2);
-			return new Quaternion(i == 0 ? s : 0, i == 1 ? s : 0, i == 2 ? s : 0, Mathf.Cos(a * Mathf.Deg2Rad / 2));
+			float halfSine = Mathf.Sin(degrees * Mathf.Deg2Rad / 2);
+			return new Quaternion(axis == 0 ? halfSine : 0, axis == 1 ? halfSine : 0, axis == 2 ? halfSine : 0, Mathf.Cos(degrees * Mathf.Deg2Rad / 2));
 		}
-		public static Quaternion Euler(float x, float y, float z) => Axis(y, 1) * Axis(x, 0) * Axis(z, 2);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		public static Quaternion Euler(float x, float y, float z) => AroundAxis(y, 1) * AroundAxis(x, 0) * AroundAxis(z, 2);
+		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 		public Vector3 eulerAngles
 		{
 			get
 			{
-				float s = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
-				bool g = Math.Abs(s) > 0.9999f;
-				float ey = g ? Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) : Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-				return new Vector3(Deg((float)Math.Asin(s)), Deg(ey), g ? 0 : Deg(Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+				float pitchSine = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
+				bool gimbalLock = Math.Abs(pitchSine) > 0.9999f;
+				float yaw = gimbalLock ? Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) : Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+				return new Vector3(ToDegrees((float)Math.Asin(pitchSine)), ToDegrees(yaw), gimbalLock ? 0 : ToDegrees(Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
 			}
 		}
-		static float Deg(float r) => (r * Mathf.Rad2Deg % 360 + 360) % 360;
+		static float ToDegrees(float radians) => (radians * Mathf.Rad2Deg % 360 + 360) % 360;
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
-			Vector3 f = forward.normalized, u = Vector3.Cross(f, Vector3.Cross(up, f));
-			Quaternion q = Euler(-(float)Math.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg, Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
-			Vector3 v = q * Vector3.up;
-			return f == Vector3.zero ? identity : u.sqrMagnitude < 1e-10f ? q : q * Axis(Mathf.Atan2(Vector3.Dot(Vector3.Cross(v, u), f), Vector3.Dot(v, u)) * Mathf.Rad2Deg, 2);
+			Vector3 look = forward.normalized, wantedUp = Vector3.Cross(look, Vector3.Cross(up, look));
+			Quaternion yawPitch = Euler(-(float)Math.Asin(Mathf.Clamp(look.y, -1, 1)) * Mathf.Rad2Deg, Mathf.Atan2(look.x, look.z) * Mathf.Rad2Deg, 0);
+			Vector3 currentUp = yawPitch * Vector3.up;
+			return look == Vector3.zero ? identity : wantedUp.sqrMagnitude < 1e-10f ? yawPitch : yawPitch * AroundAxis(Mathf.Atan2(Vector3.Dot(Vector3.Cross(currentUp, wantedUp), look), Vector3.Dot(currentUp, wantedUp)) * Mathf.Rad2Deg, 2);
 		}
 	}
 
@@ -118,9 +118,9 @@ namespace UnityEngine
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
-		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-		public static float Clamp01(float v) => Clamp(v, 0, 1);
+		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+		public static float Clamp01(float value) => Clamp(value, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
@@ -132,22 +132,22 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
-		public static void InitState(int seed) => rng = new System.Random(seed);
-		public static float value => rng.Next(0, 16777217) / 16777216f;
+		static System.Random generator = new System.Random();
+		public static void InitState(int seed) => generator = new System.Random(seed);
+		public static float value => generator.Next(0, 16777217) / 16777216f;
 		public static float Range(float min, float max) => min + value * (max - min);
-		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+		public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
 	}
 
 	public struct Ray
 	{
-		Vector3 d;
+		Vector3 unitDirection;
 		public Vector3 origin;
-		public Vector3 direction { get => d; set => d = value.normalized; }
+		public Vector3 direction { get => unitDirection; set => unitDirection = value.normalized; }
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			d = direction.normalized;
+			unitDirection = direction.normalized;
 		}
 	}
 
@@ -163,16 +163,16 @@ namespace UnityEngine
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "InHome", "Ground", "Animal" };
 		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-		public static int NameToLayer(string n) => n == null ? -1 : Array.IndexOf(names, n);
-		public static int GetMask(params string[] n)
+		public static implicit operator int(LayerMask mask) => mask.value;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
+		public static int NameToLayer(string layerName) => layerName == null ? -1 : Array.IndexOf(names, layerName);
+		public static int GetMask(params string[] layerNames)
 		{
-			int m = 0;
-			foreach (string s in n)
-				if (NameToLayer(s) >= 0)
-					m |= 1 << NameToLayer(s);
-			return m;
+			int mask = 0;
+			foreach (string layerName in layerNames)
+				if (NameToLayer(layerName) >= 0)
+					mask |= 1 << NameToLayer(layerName);
+			return mask;
 		}
 	}
 }

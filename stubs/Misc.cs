@@ -30,54 +30,54 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
-		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
+		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
 		public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 	}
 
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, string> d;
-		static Dictionary<string, string> D()
+		static Dictionary<string, string> entries;
+		static Dictionary<string, string> Entries()
 		{
-			if (d == null)
+			if (entries == null)
 			{
-				d = new Dictionary<string, string>();
+				entries = new Dictionary<string, string>();
 				if (File.Exists("prefs.txt"))
-					foreach (string l in File.ReadAllLines("prefs.txt"))
-						if (l.IndexOf('\t') > 0)
-							d[l.Substring(0, l.IndexOf('\t'))] = l.Substring(l.IndexOf('\t') + 1);
+					foreach (string line in File.ReadAllLines("prefs.txt"))
+						if (line.IndexOf('\t') > 0)
+							entries[line.Substring(0, line.IndexOf('\t'))] = line.Substring(line.IndexOf('\t') + 1);
 			}
-			return d;
+			return entries;
 		}
-		static void Set(string k, string v)
+		static void Set(string key, string value)
 		{
-			D()[k] = v;
+			Entries()[key] = value;
 			Save();
 		}
-		static string Get(string k, char type) => D().TryGetValue(k, out string v) && v[0] == type ? v.Substring(1) : null;
+		static string Get(string key, char type) => Entries().TryGetValue(key, out string value) && value[0] == type ? value.Substring(1) : null;
 		public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
-		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		public static bool HasKey(string key) => D().ContainsKey(key);
+		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string value ? int.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
+		public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string value ? float.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
+		public static bool HasKey(string key) => Entries().ContainsKey(key);
 		public static void DeleteAll()
 		{
-			D().Clear();
+			Entries().Clear();
 			Save();
 		}
 		public static void Save()
 		{
-			List<string> l = new List<string>();
-			foreach (KeyValuePair<string, string> kv in D())
-				l.Add(kv.Key + "\t" + kv.Value);
-			File.WriteAllLines("prefs.txt", l);
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, string> entry in Entries())
+				lines.Add(entry.Key + "\t" + entry.Value);
+			File.WriteAllLines("prefs.txt", lines);
 		}
-		public static void Reload() => d = null;
+		public static void Reload() => entries = null;
 	}
 
 	public static class Application
 	{
-		public static int loadedLevel => SceneManagement.SceneManager.index;
+		public static int loadedLevel => SceneManagement.SceneManager.activeBuildIndex;
 	}
 
 	public class Animator : Behaviour
@@ -88,9 +88,9 @@ namespace UnityEngine
 		public void ResetTrigger(string name) => parameters[name] = false;
 		public void SetInteger(string name, int value) => parameters[name] = value;
 		public void SetFloat(string name, float value) => parameters[name] = value;
-		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-		public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
+		public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool flag && flag;
+		public int GetInteger(string name) => parameters.TryGetValue(name, out object value) && value is int number ? number : 0;
+		public float GetFloat(string name) => parameters.TryGetValue(name, out object value) && value is float number ? number : 0;
 	}
 
 	public class AudioSource : Behaviour
@@ -147,8 +147,8 @@ namespace UnityEngine
 	{
 		public static T Load<T>(string path) where T : Object
 		{
-			string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-			return typeof(T).IsAssignableFrom(typeof(TextAsset)) && File.Exists(f) ? (T)(Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) } : null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+			return typeof(T).IsAssignableFrom(typeof(TextAsset)) && File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
 		}
 	}
 
@@ -172,12 +172,12 @@ namespace UnityEngine
 		public string name;
 		public AndroidJavaObject(string className, params object[] args) => name = className;
 		public void Dispose() { }
-		void Record(string s, object[] a = null)
+		void Record(string call, object[] args = null)
 		{
-			if (a != null)
-				s += "(" + string.Join(", ", Array.ConvertAll(a, x => x is AndroidJavaObject j ? j.name : Convert.ToString(x, CultureInfo.InvariantCulture))) + ")";
-			calls.Add(s = name + "." + s);
-			Debug.Log("Android: " + s);
+			if (args != null)
+				call += "(" + string.Join(", ", Array.ConvertAll(args, x => x is AndroidJavaObject javaObject ? javaObject.name : Convert.ToString(x, CultureInfo.InvariantCulture))) + ")";
+			calls.Add(call = name + "." + call);
+			Debug.Log("Android: " + call);
 		}
 		public T GetStatic<T>(string fieldName)
 		{
@@ -203,7 +203,7 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		internal static int index;
-		public static Scene GetActiveScene() => new Scene { buildIndex = index };
+		internal static int activeBuildIndex;
+		public static Scene GetActiveScene() => new Scene { buildIndex = activeBuildIndex };
 	}
 }

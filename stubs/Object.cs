@@ -8,17 +8,17 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int ids;
-		internal int id = ++ids;
+		static int lastInstanceId;
+		internal int instanceId = ++lastInstanceId;
 		internal bool destroyed;
-		string n = "";
-		public virtual string name { get => n; set => n = value; }
+		string objectName = "";
+		public virtual string name { get => objectName; set => objectName = value; }
 
 		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
-		public override bool Equals(object o) => ReferenceEquals(this, o);
-		public override int GetHashCode() => id;
+		public static implicit operator bool(Object exists) => !(exists is null) && !exists.destroyed;
+		public override bool Equals(object other) => ReferenceEquals(this, other);
+		public override int GetHashCode() => instanceId;
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		public static void Destroy(Object obj, float t = 0) => Engine.QueueDestroy(obj, t);
@@ -26,106 +26,106 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => Copy(original, null, false);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => Copy(original, parent, true);
 
-		static T Copy<T>(T o, Transform parent, bool underParent) where T : Object
+		static T Copy<T>(T original, Transform parent, bool underParent) where T : Object
 		{
-			if (o == null)
+			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = o as GameObject ?? (o as Component)?.gameObject;
-			if (src is null)
+			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+			if (source is null)
 			{
-				Object n = (Object)Activator.CreateInstance(o.GetType(), true);
-				Fields(o, n, o.GetType(), null, 0);
-				n.name = o.name + "(Clone)";
-				return (T)n;
+				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
+				CopyFields(original, copy, original.GetType(), null, 0);
+				copy.name = original.name + "(Clone)";
+				return (T)copy;
 			}
-			Dictionary<Object, Object> m = new Dictionary<Object, Object>();
-			GameObject c = Tree(src, m);
-			foreach (KeyValuePair<Object, Object> kv in m)
-				if (kv.Key is Component && !(kv.Key is Transform))
-					Fields(kv.Key, kv.Value, kv.Key.GetType(), m, 0);
-			c.name = src.name + "(Clone)";
-			Transform t = c.transform;
+			Dictionary<Object, Object> clones = new Dictionary<Object, Object>();
+			GameObject clone = CloneTree(source, clones);
+			foreach (KeyValuePair<Object, Object> pair in clones)
+				if (pair.Key is Component && !(pair.Key is Transform))
+					CopyFields(pair.Key, pair.Value, pair.Key.GetType(), clones, 0);
+			clone.name = source.name + "(Clone)";
+			Transform cloneTransform = clone.transform;
 			if (parent is null)
 			{
-				Engine.Roots.Add(c);
+				Engine.Roots.Add(clone);
 				if (!underParent)
 				{
-					t.localPosition = src.transform.position;
-					t.localRotation = src.transform.rotation;
+					cloneTransform.localPosition = source.transform.position;
+					cloneTransform.localRotation = source.transform.rotation;
 				}
 			}
 			else
-				(t.p = parent).kids.Add(t);
-			if (c.activeInHierarchy)
-				Engine.Activate(c, true);
-			return (T)m[o];
+				(cloneTransform.parentTransform = parent).children.Add(cloneTransform);
+			if (clone.activeInHierarchy)
+				Engine.Activate(clone, true);
+			return (T)clones[original];
 		}
 
-		static GameObject Tree(GameObject s, Dictionary<Object, Object> m)
+		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> clones)
 		{
-			GameObject g = new GameObject(s.name, false) { active = s.active, layer = s.layer };
-			m[s] = g;
-			foreach (Component c in s.comps)
-				if (c is Transform st)
+			GameObject clone = new GameObject(source.name, false) { active = source.active, layer = source.layer };
+			clones[source] = clone;
+			foreach (Component component in source.components)
+				if (component is Transform sourceTransform)
 				{
-					m[c] = g.transform;
-					g.transform.localPosition = st.localPosition;
-					g.transform.localRotation = st.localRotation;
-					g.transform.localScale = st.localScale;
+					clones[component] = clone.transform;
+					clone.transform.localPosition = sourceTransform.localPosition;
+					clone.transform.localRotation = sourceTransform.localRotation;
+					clone.transform.localScale = sourceTransform.localScale;
 				}
 				else
 				{
-					Component k = (Component)Activator.CreateInstance(c.GetType(), true);
-					g.Attach(k);
-					if (c is Behaviour b)
-						((Behaviour)k).en = b.en;
-					m[c] = k;
+					Component copy = (Component)Activator.CreateInstance(component.GetType(), true);
+					clone.Attach(copy);
+					if (component is Behaviour behaviour)
+						((Behaviour)copy).enabledFlag = behaviour.enabledFlag;
+					clones[component] = copy;
 				}
-			foreach (Transform ch in s.transform.kids)
-				(Tree(ch.gameObject, m).transform.p = g.transform).kids.Add(m[ch] as Transform);
-			return g;
+			foreach (Transform child in source.transform.children)
+				(CloneTree(child.gameObject, clones).transform.parentTransform = clone.transform).children.Add(clones[child] as Transform);
+			return clone;
 		}
 
-		static void Fields(object s, object d, Type t, Dictionary<Object, Object> m, int depth)
+		static void CopyFields(object source, object destination, Type type, Dictionary<Object, Object> clones, int depth)
 		{
-			for (; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(ScriptableObject) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType) && Map(f.GetValue(s), m, depth, out object v))
-						f.SetValue(d, v);
+			for (; type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(ScriptableObject) && type != typeof(Object) && type != typeof(object); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && (field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(field.FieldType) && MapValue(field.GetValue(source), clones, depth, out object value))
+						field.SetValue(destination, value);
 		}
 
-		static bool Map(object v, Dictionary<Object, Object> m, int depth, out object r)
+		static bool MapValue(object value, Dictionary<Object, Object> clones, int depth, out object result)
 		{
-			r = v;
-			Type vt = v?.GetType();
-			Delegate f = v as Delegate;
-			Object o = v as Object ?? f?.Target as Object;
-			if (!(o is null) || f != null)
+			result = value;
+			Type valueType = value?.GetType();
+			Delegate handler = value as Delegate;
+			Object target = value as Object ?? handler?.Target as Object;
+			if (!(target is null) || handler != null)
 			{
-				if (!(o is null) && m != null && m.TryGetValue(o, out Object k))
-					r = f == null ? k : Delegate.CreateDelegate(vt, k, f.Method);
+				if (!(target is null) && clones != null && clones.TryGetValue(target, out Object clone))
+					result = handler == null ? clone : Delegate.CreateDelegate(valueType, clone, handler.Method);
 			}
-			else if (v is Array a)
+			else if (value is Array array)
 			{
-				Array n = Array.CreateInstance(vt.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++)
-					if (Map(a.GetValue(i), m, depth, out object e))
-						n.SetValue(e, i);
-				r = n;
+				Array copy = Array.CreateInstance(valueType.GetElementType(), array.Length);
+				for (int i = 0; i < array.Length; i++)
+					if (MapValue(array.GetValue(i), clones, depth, out object element))
+						copy.SetValue(element, i);
+				result = copy;
 			}
-			else if (v is IList l && vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
+			else if (value is IList list && valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				IList n = (IList)Activator.CreateInstance(vt);
-				foreach (object x in l)
-					n.Add(Map(x, m, depth, out object e) ? e : null);
-				r = n;
+				IList copy = (IList)Activator.CreateInstance(valueType);
+				foreach (object item in list)
+					copy.Add(MapValue(item, clones, depth, out object element) ? element : null);
+				result = copy;
 			}
-			else if (!(v == null || v is string || vt.IsValueType))
+			else if (!(value == null || value is string || valueType.IsValueType))
 			{
-				if (!vt.IsDefined(typeof(SerializableAttribute), false) || vt.Assembly == typeof(object).Assembly || depth > 7)
+				if (!valueType.IsDefined(typeof(SerializableAttribute), false) || valueType.Assembly == typeof(object).Assembly || depth > 7)
 					return false;
-				r = Activator.CreateInstance(vt, true);
-				Fields(v, r, vt, m, depth + 1);
+				result = Activator.CreateInstance(valueType, true);
+				CopyFields(value, result, valueType, clones, depth + 1);
 			}
 			return true;
 		}

@@ -16,9 +16,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (Transform t = transform; !(t is null); t = t.p)
-					if (t.GetComponent<Rigidbody>() is Rigidbody r)
-						return r;
+				for (Transform current = transform; !(current is null); current = current.parentTransform)
+					if (current.GetComponent<Rigidbody>() is Rigidbody body)
+						return body;
 				return null;
 			}
 		}
@@ -27,16 +27,16 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
-		internal float[] Box()
+		internal float[] MinMax()
 		{
-			Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(center, s), e = Vector3.Scale(size, s) * 0.5f;
-			float[] b = new float[6];
+			Vector3 scale = transform.lossyScale, worldCenter = transform.position + Vector3.Scale(center, scale), extents = Vector3.Scale(size, scale) * 0.5f;
+			float[] bounds = new float[6];
 			for (int i = 0; i < 3; i++)
 			{
-				b[i] = c[i] - Math.Abs(e[i]);
-				b[i + 3] = c[i] + Math.Abs(e[i]);
+				bounds[i] = worldCenter[i] - Math.Abs(extents[i]);
+				bounds[i + 3] = worldCenter[i] + Math.Abs(extents[i]);
 			}
-			return b;
+			return bounds;
 		}
 	}
 
@@ -52,7 +52,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; }
-		public Collision(Collider c) => collider = c;
+		public Collision(Collider collider) => this.collider = collider;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 	}
@@ -61,118 +61,118 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		internal static HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
+		internal static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
 
-		static List<BoxCollider> Boxes() => Engine.All<BoxCollider>().FindAll(b => b.enabled);
-		static Vector3 Axis(int i, float v, Vector3 o = default(Vector3)) => new Vector3(i == 0 ? v : o.x, i == 1 ? v : o.y, i == 2 ? v : o.z);
+		static List<BoxCollider> EnabledBoxes() => Engine.All<BoxCollider>().FindAll(b => b.enabled);
+		static Vector3 WithAxis(int axis, float value, Vector3 others = default(Vector3)) => new Vector3(axis == 0 ? value : others.x, axis == 1 ? value : others.y, axis == 2 ? value : others.z);
 
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			hit = default(RaycastHit);
-			Vector3 d = direction.normalized;
-			foreach (BoxCollider c in Boxes())
+			Vector3 heading = direction.normalized;
+			foreach (BoxCollider box in EnabledBoxes())
 			{
-				if ((layerMask & 1 << c.gameObject.layer) == 0 || (c.isTrigger && q != QueryTriggerInteraction.Collide) || d == Vector3.zero)
+				if ((layerMask & 1 << box.gameObject.layer) == 0 || (box.isTrigger && queryTriggerInteraction != QueryTriggerInteraction.Collide) || heading == Vector3.zero)
 					continue;
-				float[] b = c.Box();
-				float tn = float.NegativeInfinity, tf = maxDistance;
-				int ax = 0, inside = 0;
+				float[] bounds = box.MinMax();
+				float entry = float.NegativeInfinity, exit = maxDistance;
+				int entryAxis = 0, insideAxes = 0;
 				for (int i = 0; i < 3; i++)
 				{
-					float o = origin[i], t1 = (b[i] - o) / d[i], t2 = (b[i + 3] - o) / d[i];
-					inside += o > b[i] && o < b[i + 3] ? 1 : 0;
-					if (d[i] == 0)
+					float start = origin[i], toMin = (bounds[i] - start) / heading[i], toMax = (bounds[i + 3] - start) / heading[i];
+					insideAxes += start > bounds[i] && start < bounds[i + 3] ? 1 : 0;
+					if (heading[i] == 0)
 					{
-						tn = o < b[i] || o > b[i + 3] ? float.PositiveInfinity : tn;
+						entry = start < bounds[i] || start > bounds[i + 3] ? float.PositiveInfinity : entry;
 						continue;
 					}
-					if (Math.Min(t1, t2) > tn)
+					if (Math.Min(toMin, toMax) > entry)
 					{
-						tn = Math.Min(t1, t2);
-						ax = i;
+						entry = Math.Min(toMin, toMax);
+						entryAxis = i;
 					}
-					tf = Math.Min(tf, Math.Max(t1, t2));
+					exit = Math.Min(exit, Math.Max(toMin, toMax));
 				}
-				if (inside < 3 && tn <= tf && tn >= 0 && (hit.collider is null || tn < hit.distance))
-					hit = new RaycastHit { point = origin + d * tn, normal = Axis(ax, d[ax] > 0 ? -1 : 1), distance = tn, collider = c };
+				if (insideAxes < 3 && entry <= exit && entry >= 0 && (hit.collider is null || entry < hit.distance))
+					hit = new RaycastHit { point = origin + heading * entry, normal = WithAxis(entryAxis, heading[entryAxis] > 0 ? -1 : 1), distance = entry, collider = box };
 			}
 			return !(hit.collider is null);
 		}
 
-		internal static void Step(float dt)
+		internal static void Step(float deltaTime)
 		{
-			List<BoxCollider> boxes = Boxes();
-			Dictionary<Collider, Rigidbody> owner = new Dictionary<Collider, Rigidbody>();
-			foreach (BoxCollider b in boxes)
-				owner[b] = b.attachedRigidbody;
-			foreach (Rigidbody rb in Engine.All<Rigidbody>())
+			List<BoxCollider> boxes = EnabledBoxes();
+			Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>();
+			foreach (BoxCollider box in boxes)
+				bodyOf[box] = box.attachedRigidbody;
+			foreach (Rigidbody body in Engine.All<Rigidbody>())
 			{
-				if (rb.isKinematic || rb.destroyed)
+				if (body.isKinematic || body.destroyed)
 					continue;
-				if (rb.useGravity)
-					rb.velocity += gravity * dt;
+				if (body.useGravity)
+					body.velocity += gravity * deltaTime;
 				for (int i = 0; i < 3; i++)
-					if (((int)rb.constraints & 2 << i) != 0)
-						rb.velocity = Axis(i, 0, rb.velocity);
-				rb.transform.position += rb.velocity * dt;
-				foreach (BoxCollider a in boxes)
-					foreach (BoxCollider c in boxes)
+					if (((int)body.constraints & 2 << i) != 0)
+						body.velocity = WithAxis(i, 0, body.velocity);
+				body.transform.position += body.velocity * deltaTime;
+				foreach (BoxCollider mover in boxes)
+					foreach (BoxCollider obstacle in boxes)
 					{
-						if (a.isTrigger || c.isTrigger || owner[a] != rb || owner[c] == rb || rb.destroyed || c.destroyed)
+						if (mover.isTrigger || obstacle.isTrigger || bodyOf[mover] != body || bodyOf[obstacle] == body || body.destroyed || obstacle.destroyed)
 							continue;
-						float[] p = a.Box(), o = c.Box();
+						float[] moverBounds = mover.MinMax(), obstacleBounds = obstacle.MinMax();
 						float least = float.PositiveInfinity, push = 0;
-						int ax = 0;
+						int pushAxis = 0;
 						for (int i = 0; i < 6; i++)
 						{
-							float pen = i < 3 ? o[i + 3] - p[i] : p[i] - o[i - 3];
-							if (pen < least)
+							float depth = i < 3 ? obstacleBounds[i + 3] - moverBounds[i] : moverBounds[i] - obstacleBounds[i - 3];
+							if (depth < least)
 							{
-								least = pen;
-								push = i < 3 ? pen : -pen;
-								ax = i % 3;
+								least = depth;
+								push = i < 3 ? depth : -depth;
+								pushAxis = i % 3;
 							}
 						}
 						if (least <= 0)
 							continue;
-						rb.transform.position += Axis(ax, push);
-						if (rb.velocity[ax] * push < 0)
-							rb.velocity = Axis(ax, 0, rb.velocity);
-						Engine.SendAll(rb.gameObject, "OnCollisionStay", new Collision(c));
+						body.transform.position += WithAxis(pushAxis, push);
+						if (body.velocity[pushAxis] * push < 0)
+							body.velocity = WithAxis(pushAxis, 0, body.velocity);
+						Engine.SendAll(body.gameObject, "OnCollisionStay", new Collision(obstacle));
 					}
 			}
-			boxes = Boxes();
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-			foreach (BoxCollider a in boxes)
-				foreach (BoxCollider b in boxes)
+			boxes = EnabledBoxes();
+			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+			foreach (BoxCollider first in boxes)
+				foreach (BoxCollider second in boxes)
 				{
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (a.id < b.id && (a.isTrigger || b.isTrigger) && (ra != null || rb != null) && (ra == null || ra != rb) && Overlap(a.Box(), b.Box()))
-						now.Add((a, b));
+					Rigidbody firstBody = first.attachedRigidbody, secondBody = second.attachedRigidbody;
+					if (first.instanceId < second.instanceId && (first.isTrigger || second.isTrigger) && (firstBody != null || secondBody != null) && (firstBody == null || firstBody != secondBody) && Overlap(first.MinMax(), second.MinMax()))
+						touching.Add((first, second));
 				}
-			foreach ((Collider, Collider) p in now)
-				if (!pairs.Contains(p))
-					Pair(p, "OnTriggerEnter");
-			foreach ((Collider, Collider) p in pairs)
-				if (!now.Contains(p))
-					Pair(p, "OnTriggerExit");
-			pairs = now;
+			foreach ((Collider, Collider) pair in touching)
+				if (!triggerPairs.Contains(pair))
+					SendTrigger(pair, "OnTriggerEnter");
+			foreach ((Collider, Collider) pair in triggerPairs)
+				if (!touching.Contains(pair))
+					SendTrigger(pair, "OnTriggerExit");
+			triggerPairs = touching;
 		}
 
-		static bool Live(Collider c) => c != null && c.enabled && c.gameObject.activeInHierarchy;
+		static bool IsLive(Collider collider) => collider != null && collider.enabled && collider.gameObject.activeInHierarchy;
 
-		static void Pair((Collider a, Collider b) p, string m)
+		static void SendTrigger((Collider first, Collider second) pair, string message)
 		{
-			foreach ((Collider a, Collider b) q in new[] { p, (p.b, p.a) })
-				if (Live(q.a) && Live(q.b))
-					Engine.SendAll(q.a.gameObject, m, q.b);
+			foreach ((Collider receiver, Collider other) side in new[] { pair, (pair.second, pair.first) })
+				if (IsLive(side.receiver) && IsLive(side.other))
+					Engine.SendAll(side.receiver.gameObject, message, side.other);
 		}
 
-		static bool Overlap(float[] a, float[] b)
+		static bool Overlap(float[] first, float[] second)
 		{
 			for (int i = 0; i < 3; i++)
-				if (a[i + 3] <= b[i] || b[i + 3] <= a[i])
+				if (first[i + 3] <= second[i] || second[i + 3] <= first[i])
 					return false;
 			return true;
 		}

@@ -5,75 +5,75 @@ namespace UnityEngine
 {
 	public class Transform : Component
 	{
-		internal Transform p;
-		internal List<Transform> kids = new List<Transform>();
+		internal Transform parentTransform;
+		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
 		{
-			get => p;
+			get => parentTransform;
 			set
 			{
-				if (ReferenceEquals(p, value))
+				if (ReferenceEquals(parentTransform, value))
 					return;
-				GameObject g = gameObject;
-				bool was = g.activeInHierarchy;
-				Vector3 wp = position, s = lossyScale, ps = value is null ? Vector3.one : value.lossyScale;
-				Quaternion wr = rotation;
-				if (p is null)
-					Engine.Roots.Remove(g);
+				GameObject ownerObject = gameObject;
+				bool wasActive = ownerObject.activeInHierarchy;
+				Vector3 worldPosition = position, worldScale = lossyScale, parentScale = value is null ? Vector3.one : value.lossyScale;
+				Quaternion worldRotation = rotation;
+				if (parentTransform is null)
+					Engine.Roots.Remove(ownerObject);
 				else
-					p.kids.Remove(this);
-				if ((p = value) is null)
-					Engine.Roots.Add(g);
+					parentTransform.children.Remove(this);
+				if ((parentTransform = value) is null)
+					Engine.Roots.Add(ownerObject);
 				else
-					p.kids.Add(this);
-				position = wp;
-				rotation = wr;
-				localScale = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
-				if (was != g.activeInHierarchy)
-					Engine.Activate(g, !was);
+					parentTransform.children.Add(this);
+				position = worldPosition;
+				rotation = worldRotation;
+				localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
+				if (wasActive != ownerObject.activeInHierarchy)
+					Engine.Activate(ownerObject, !wasActive);
 			}
 		}
-		public int childCount => kids.Count;
-		public Transform GetChild(int index) => kids[index];
+		public int childCount => children.Count;
+		public Transform GetChild(int index) => children[index];
 
 		public Vector3 position
 		{
-			get => p is null ? localPosition : p.TransformPoint(localPosition);
-			set => localPosition = p is null ? value : p.InverseTransformPoint(value);
+			get => parentTransform is null ? localPosition : parentTransform.TransformPoint(localPosition);
+			set => localPosition = parentTransform is null ? value : parentTransform.InverseTransformPoint(value);
 		}
 		public Quaternion rotation
 		{
-			get => p is null ? localRotation : p.rotation * localRotation;
-			set => localRotation = p is null ? value : Quaternion.Inverse(p.rotation) * value;
+			get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
+			set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 lossyScale => p is null ? localScale : Vector3.Scale(p.lossyScale, localScale);
+		public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right => rotation * Vector3.right;
 
-		public Vector3 TransformPoint(Vector3 v)
+		public Vector3 TransformPoint(Vector3 point)
 		{
-			v = localPosition + localRotation * Vector3.Scale(localScale, v);
-			return p is null ? v : p.TransformPoint(v);
+			point = localPosition + localRotation * Vector3.Scale(localScale, point);
+			return parentTransform is null ? point : parentTransform.TransformPoint(point);
 		}
-		public Vector3 InverseTransformPoint(Vector3 v)
+		public Vector3 InverseTransformPoint(Vector3 point)
 		{
-			if (!(p is null))
-				v = p.InverseTransformPoint(v);
-			v = Quaternion.Inverse(localRotation) * (v - localPosition);
-			return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
+			if (!(parentTransform is null))
+				point = parentTransform.InverseTransformPoint(point);
+			point = Quaternion.Inverse(localRotation) * (point - localPosition);
+			return new Vector3(point.x / localScale.x, point.y / localScale.y, point.z / localScale.z);
 		}
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
-			Vector3 f = worldPosition - position;
-			if (f.sqrMagnitude > 1e-12f)
-				rotation = Quaternion.LookRotation(f, worldUp);
+			Vector3 direction = worldPosition - position;
+			if (direction.sqrMagnitude > 1e-12f)
+				rotation = Quaternion.LookRotation(direction, worldUp);
 		}
 		public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers);
 	}

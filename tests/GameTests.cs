@@ -28,6 +28,7 @@ public class GameTests : SceneTest
 		Assert.Equal("Select", Text("Tiles/SkinItem/State"));
 		Assert.Equal(1, Get<CustomizeAbillity>("AgeItem0/Target/Mannequin(Clone)/CustomizeAbillity").selected);
 		Assert.Equal("buyitem", GBNHZshow.Instance.lastPlace);
+		Assert.Contains("Buy Item SKIN_1=buy skin", LANRIDORFlurry.Instance.events);
 
 		Run("click Tiles/SkinItem");
 		Assert.Equal(0, Get<CustomizeAbillity>("Player/CustomizeAbillity").selected);
@@ -61,6 +62,7 @@ public class GameTests : SceneTest
 		Assert.Equal("100", Text("AbilitiesShop/Health/Price"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Ability_Health_skin0_level"));
 		Assert.Equal("upgrade", GBNHZshow.Instance.lastPlace);
+		Assert.Contains("Buy Upgrade Health=1", LANRIDORFlurry.Instance.events);
 		for (int i = 0; i < 4; i++)
 		{
 			Run("click AbilitiesShop/Health/BuyButton");
