@@ -37,6 +37,7 @@ public class GameTests : SceneTest
 		Assert.Equal(0, SkinsShop.Instance.selectedSkin);
 
 		Run("click Tiles/SkinItem(Clone)");
+		PlayerPrefs.Reload();
 		Reload();
 		Assert.True(SkinsShop.Instance.skins[1].bought);
 		Assert.False(SkinsShop.Instance.skins[2].bought);
