@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		public static List<GameObject> Roots = new List<GameObject>();
 		static int frame;
-		static double clock, fixedBacklog;
+		static double clock;
 		static List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<(Object target, double time)> destroyQueue = new List<(Object, double)>();
@@ -37,19 +37,15 @@ namespace UnityEngine
 			for (int i = 0; i < count; i++)
 			{
 				frame++;
-				Time.deltaTime = 0.02f * Time.timeScale;
 				Time.time = (float)(clock += Time.deltaTime);
-				Time.realtimeSinceStartup = frame * 0.02f;
+				Time.realtimeSinceStartup = Time.time;
 				RunStarts();
-				for (fixedBacklog += Time.deltaTime; fixedBacklog > 0.0199; fixedBacklog -= 0.02)
-				{
-					Broadcast("FixedUpdate");
-					Physics.Step(0.02f);
-				}
+				Broadcast("FixedUpdate");
+				Physics.Step(Time.deltaTime);
 				RunStarts();
 				Broadcast("Update");
 				foreach (Coroutine coroutine in coroutines.ToArray())
-					if (!coroutine.done && frame >= coroutine.resumeFrame && (coroutine.wait == null || coroutine.wait.done) && clock + 1e-5 >= coroutine.resumeTime)
+					if (!coroutine.done && frame >= coroutine.resumeFrame && clock + 1e-5 >= coroutine.resumeTime)
 						Advance(coroutine);
 				coroutines.RemoveAll(c => c.done);
 				foreach ((Object target, double time) entry in destroyQueue.ToArray())
@@ -109,8 +105,7 @@ namespace UnityEngine
 				return false;
 			try
 			{
-				if (method.Invoke(component, method.GetParameters().Length == 1 ? new object[] { value } : null) is IEnumerator routine)
-					((MonoBehaviour)component).StartCoroutine(routine);
+				method.Invoke(component, method.GetParameters().Length == 1 ? new object[] { value } : null);
 			}
 			catch (Exception exception)
 			{
@@ -243,7 +238,6 @@ namespace UnityEngine
 			object yielded = coroutine.routine.Current;
 			coroutine.resumeFrame = frame + 1;
 			coroutine.resumeTime = yielded is WaitForSeconds wait ? clock + wait.seconds : 0;
-			coroutine.wait = yielded is IEnumerator nested ? StartCoroutine(coroutine.owner, nested) : yielded as Coroutine;
 		}
 	}
 }

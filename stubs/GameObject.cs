@@ -133,7 +133,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal Coroutine wait;
 		internal double resumeTime;
 		internal int resumeFrame;
 		internal bool done;

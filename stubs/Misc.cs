@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1, fixedDeltaTime = 0.02f;
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
@@ -18,7 +17,6 @@ namespace UnityEngine
 	{
 		public static int errorCount;
 		public static void Log(object message) => Console.Out.WriteLine(message ?? "Null");
-		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
 		public static void LogError(object message)
 		{
 			errorCount++;
@@ -59,7 +57,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string value ? int.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string value ? float.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
-		public static bool HasKey(string key) => Entries().ContainsKey(key);
 		public static void DeleteAll()
 		{
 			Entries().Clear();
@@ -85,7 +82,6 @@ namespace UnityEngine
 		public Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters[name] = false;
 		public void SetInteger(string name, int value) => parameters[name] = value;
 		public void SetFloat(string name, float value) => parameters[name] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool flag && flag;
@@ -108,13 +104,7 @@ namespace UnityEngine
 	{
 		[NonSerialized]
 		public bool isPlaying;
-		[NonSerialized]
-		public int plays;
-		public void Play(bool withChildren = true)
-		{
-			isPlaying = true;
-			plays++;
-		}
+		public void Play(bool withChildren = true) => isPlaying = true;
 		public void Stop(bool withChildren = true) => isPlaying = false;
 	}
 
