@@ -170,9 +170,9 @@ public static class GameScene
 		Obj("StartTwineData", root).AddComponent<StartTwineData>().twineDataTag = " TWINE_TAG\\n";
 
 		// The world: ground, sea floor under a water volume, a wall and the roof of a home.
-		GameObject land = Obj("Ground", root, -5, -0.5f, 0);
+		GameObject land = Obj("Ground", root, -5, -2, 0);
 		land.layer = ground;
-		Box(land, new Vector3(50, 1, 60), Vector3.zero);
+		Box(land, new Vector3(50, 4, 60), Vector3.zero);
 		GameObject seaFloor = Obj("SeaFloor", root, 40, -3.5f, 0);
 		seaFloor.layer = ground;
 		Box(seaFloor, new Vector3(40, 1, 60), Vector3.zero);
@@ -286,6 +286,7 @@ public static class GameScene
 		// The interface.
 		UIController uiController = ui.AddComponent<UIController>();
 		uiController.damageFader = Obj("DamageFader", ui).AddComponent<Image>();
+		uiController.damageFader.color = new Color(1, 1, 1, 0);
 		GameObject gm = Obj("GameManager", root);
 		GameManager manager = gm.AddComponent<GameManager>();
 		manager.coinsText = Txt("Coins", ui);
@@ -375,7 +376,7 @@ public static class GameScene
 		// Missions, one for each age.
 		GameObject missions = Obj("MissionManager", root);
 		MissionManager missionManager = missions.AddComponent<MissionManager>();
-		missionManager.availableTasks = new[] { TaskType.Kill, TaskType.Eat, TaskType.Drink };
+		missionManager.availableTasks = new[] { TaskType.Kill };
 		missionManager.missionName = Txt("MissionText", ui);
 		missionManager.pauseMissionName = Txt("PauseMissionText", manager.pauseScreen);
 		missionManager.anountKilledText = Txt("KilledText", ui);
@@ -383,7 +384,7 @@ public static class GameScene
 		for (int i = 0; i < 3; i++)
 		{
 			Mission mission = Obj("Mission" + i, missions).AddComponent<Mission>();
-			mission.tasks = new List<Task> { new Task(TaskType.Eat, i + 1), new Task(TaskType.Kill, 1) };
+			mission.tasks = new List<Task> { new Task(TaskType.Kill, i + 1), new Task(TaskType.Kill, 1) };
 			mission.launchNext = i < 2;
 		}
 

@@ -25,6 +25,13 @@ public class PathFindAbility : PassiveAbility
 			float angle = Vector3.Angle(forward, toTarget) * (Vector3.Cross(forward, toTarget).y < 0 ? -1 : 1);
 			direction = new Vector3(Mathf.Clamp(angle / 45, -1, 1), 0, TargetReached ? 0 : 1);
 		}
+		SwimAbility swim = GetAbility<SwimAbility>();
+		if (swim != null && swim.active)
+		{
+			// A swimmer's z is its vertical stick: toward the target's height; Up swims it forward.
+			direction.z = target != null ? Mathf.Clamp(target.position.y - animal.transform.position.y, -1, 1) : 0;
+			swim.Up(!TargetReached);
+		}
 		foreach (MoveAbility move in GetAbilities<MoveAbility>())
 		{
 			move.moveDirection = direction;

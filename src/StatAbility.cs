@@ -8,7 +8,6 @@ public class StatAbility : PassiveAbility
 	public float maxValue = 100;
 	public float perLevelMaxValue = 10;
 	public float lowValue = 10;
-	public Bar bar;
 
 	float baseMaxValue = -1;
 	float current;
@@ -20,11 +19,6 @@ public class StatAbility : PassiveAbility
 		set
 		{
 			current = Mathf.Clamp(value, 0, maxValue);
-			if (bar)
-			{
-				bar.MaxValue = maxValue;
-				bar.Fill = current;
-			}
 			if (!low && current <= lowValue)
 			{
 				low = true;

@@ -70,8 +70,9 @@ public class SuperAttackAbility : ActiveAbility{
                     if (hlth != null)
                     {
                         // Example: level 2 deals 25 + 2 * 10 = 45 damage to every animal of
-                        // another side in range.
-                        hlth.ApplyDamage(baseAttackValue + level * addAttackValue, true);
+                        // another side in range; each kill counts for the mission.
+                        if (hlth.ApplyDamage(baseAttackValue + level * addAttackValue, true))
+                            Mission.Progress(TaskType.Kill, 1);
                     }
                 }
             }

@@ -48,9 +48,5 @@ public class Task
 public enum TaskType
 {
 	None,
-	Kill,
-	Eat,
-	Drink,
-	Sleep,
-	Swim
+	Kill
 }

@@ -29,12 +29,15 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 		internal float[] MinMax()
 		{
-			Vector3 scale = transform.lossyScale, worldCenter = transform.position + Vector3.Scale(center, scale), extents = Vector3.Scale(size, scale) * 0.5f;
+			Quaternion rotation = transform.rotation;
+			Vector3 scale = transform.lossyScale, worldCenter = transform.position + rotation * Vector3.Scale(center, scale), extents = Vector3.Scale(size, scale) * 0.5f;
+			Vector3[] axes = { rotation * new Vector3(extents.x, 0, 0), rotation * new Vector3(0, extents.y, 0), rotation * new Vector3(0, 0, extents.z) };
 			float[] bounds = new float[6];
 			for (int i = 0; i < 3; i++)
 			{
-				bounds[i] = worldCenter[i] - Math.Abs(extents[i]);
-				bounds[i + 3] = worldCenter[i] + Math.Abs(extents[i]);
+				float half = Math.Abs(axes[0][i]) + Math.Abs(axes[1][i]) + Math.Abs(axes[2][i]);
+				bounds[i] = worldCenter[i] - half;
+				bounds[i + 3] = worldCenter[i] + half;
 			}
 			return bounds;
 		}

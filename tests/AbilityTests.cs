@@ -13,6 +13,7 @@ public class AbilityTests : SceneTest
 	public void HealthFlashesOnDamageAndLosesOnDeathUntilResurrected()
 	{
 		Image fader = Get<Image>("UI/DamageFader");
+		Assert.Equal(0, fader.color.a);
 		Assert.False(health.ApplyDamage(30, true));
 		Assert.Equal(70, health.Value);
 		Assert.Equal(1, fader.color.a);
@@ -210,14 +211,21 @@ public class AbilityTests : SceneTest
 	}
 
 	[Fact]
-	public void WallMoveClimbsFallsOffAndLandsAndChecksTheHome()
+	public void WallMoveClimbsOverTheWallFallsOffAndLandsAndChecksTheHome()
 	{
 		WallMoveAbility wall = Get<WallMoveAbility>("Lizard/WallMoveAbility");
 		Rigidbody body = Get<Rigidbody>("Lizard");
 		Assert.False(Get<PathFindAbility>("Lizard/PathFindAbility").active);
 		Frames(250);
 		Assert.False(body.useGravity);
-		Assert.True(body.transform.position.y > 0.5f);
+		Assert.InRange(body.transform.position.y, 0.5f, 3.9f);
+		Frames(150);
+		Assert.InRange(body.transform.position.y, 3.9f, 4.2f);
+		Frames(150);
+		Assert.True(body.transform.position.x < -12.5f && body.transform.position.y < 3.5f);
+		Frames(200);
+		Assert.True(body.transform.position.x < -14);
+		Assert.InRange(body.transform.position.y, 0, 0.1f);
 
 		body.transform.position = new Vector3(-5, 3, 5);
 		Frames(5);
@@ -243,6 +251,10 @@ public class AbilityTests : SceneTest
 		Frames(30);
 		Assert.True(wolfSwim.active);
 		Assert.False(wolfMove.active);
+		Frames(470);
+		Transform wolf = GameScene.Find("Wolf").transform;
+		Assert.InRange(Vector3.Distance(wolf.position, GameScene.Find("Player").transform.position), 0, 2);
+		Assert.True(wolf.position.y < 1);
 		GameScene.Find("Player").transform.position = new Vector3(0, 0.5f, 0);
 		Frames(30);
 		Assert.True(wolfMove.active);

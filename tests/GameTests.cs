@@ -108,14 +108,14 @@ public class GameTests : SceneTest
 	public void FreePlayShowsItsNameAndMissionModeShowsAndFadesTheTask()
 	{
 		Assert.Equal("Free play", Text("PauseMissionText"));
-		Assert.False(Mission.Progress(TaskType.Eat, 1));
+		Assert.False(Mission.Progress(TaskType.Kill, 1));
 
 		PlayerPrefs.SetInt("MissionsMode", 1);
 		Reload();
-		Assert.Equal("Eat 0/3", Text("MissionText"));
-		Assert.True(Mission.Progress(TaskType.Eat, 2));
-		Assert.False(Mission.Progress(TaskType.Kill, 1));
-		Assert.Equal("Eat 2/3", Text("PauseMissionText"));
+		Assert.Equal("Hunt 0/3", Text("MissionText"));
+		Assert.True(Mission.Progress(TaskType.Kill, 2));
+		Assert.False(Mission.Progress(TaskType.None, 1));
+		Assert.Equal("Hunt 2/3", Text("PauseMissionText"));
 		Assert.Equal(1, Get<Text>("MissionText").color.a);
 		Frames(175);
 		Assert.InRange(Get<Text>("MissionText").color.a, 0.3f, 0.7f);
@@ -128,7 +128,13 @@ public class GameTests : SceneTest
 	{
 		PlayerPrefs.SetInt("MissionsMode", 1);
 		Reload();
-		Mission.Progress(TaskType.Eat, 3);
+		Get<Health>("Deer/Health").ApplyDamage(999, true);
+		GameScene.Find("Lizard").transform.position = GameScene.Find("Player").transform.position + Vector3.forward;
+		Frames(2);
+		Run("click SuperAttackButton");
+		Assert.Equal(0, Get<Health>("Lizard/Health").Value);
+		Assert.Equal("Hunt 1/3", Text("MissionText"));
+		Mission.Progress(TaskType.Kill, 2);
 		Assert.Equal("Hunt 0/3", Text("MissionText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Mission_Mission0_progress"));
 		MissionManager.Instance.Restart();
@@ -146,7 +152,7 @@ public class GameTests : SceneTest
 		Frames(2);
 		Mission mission = Mission.Instance;
 		Assert.Equal("Mission2", mission.name);
-		Mission.Progress(TaskType.Eat, 9);
+		Mission.Progress(TaskType.Kill, 9);
 		Mission.Progress(TaskType.Kill, 3);
 		Assert.Equal(3, mission.tasks.Count);
 		Assert.Equal(2, mission.currentTask);
@@ -261,8 +267,8 @@ public class GameTests : SceneTest
 		Assert.Equal("Выбрано", Text("Tiles/SkinItem/State"));
 		Assert.Equal(LANRIDORLocalization.Instance.GetText("SKIN_0"), Text("Tiles/SkinItem/Name"));
 		Assert.NotEqual("SKIN_0", Text("Tiles/SkinItem/Name"));
-		Assert.StartsWith(LANRIDORLocalization.Instance.GetText("TASK_Eat"), Text("MissionText"));
-		Assert.NotEqual("Eat 0/3", Text("MissionText"));
+		Assert.StartsWith(LANRIDORLocalization.Instance.GetText("TASK_Kill"), Text("MissionText"));
+		Assert.NotEqual("Hunt 0/3", Text("MissionText"));
 	}
 
 	[Fact]
