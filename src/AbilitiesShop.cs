@@ -127,6 +127,10 @@ public class AbilitiesShop : ShopPanel
 					// Unbought abilities stay blocked by a deactivator owned by the shop.
 					ability.ability.AddDeactivator(this);
 				}
+				else
+				{
+					ability.ability.RemoveDeactivator(this);
+				}
 			}
 		}
 	}
@@ -139,11 +143,11 @@ public class AbilitiesShop : ShopPanel
 
 		foreach (UpgradableAbility ability in upgradableAbilities)
 		{
-			int prefsLevel = PlayerPrefs.GetInt(AbilityName(ability.ability, selectedSkin) + "_level", 0);
 			if(ability.ability == null)
 			{
 				ability.Awake();
 			}
+			int prefsLevel = PlayerPrefs.GetInt(AbilityName(ability.ability, selectedSkin) + "_level", 0);
 			if (ability.ability)
 			{
 				ability.ability.level = prefsLevel + addLevels;

@@ -29,6 +29,10 @@ public class ChangeMoveTypeAbility : PassiveAbility
             {
                 targetAnimal = pathFind.target.GetComponent<Animal>();
             }
+            else
+            {
+                targetAnimal = null;
+            }
         }
 
         if(targetAnimal != null)

@@ -82,6 +82,7 @@ public class Mission : MonoBehaviour
 				// Cleared before switching, so coming back to this mission starts at its first
 				// task.
 				PlayerPrefs.SetInt("Mission_" + name + "_progress", 0);
+				currentTask = 0;
 				MissionManager.Instance.NextMission();
 			}else
 			{

@@ -44,11 +44,11 @@ public class MissionManager : MonoBehaviour
 		missionMode = PlayerPrefs.GetInt("MissionsMode") == 1;
 		if(!missionMode)
 		{            
+			pauseMissionName.text = "Free play";
 			pauseMissionName.text = LANRIDORLocalization.Instance.GetText("FREE_PLAY", 0);
 			if(LANRIDORFlurry.Instance){
 				LANRIDORFlurry.Instance.pSetEventStr("Tap Start Mode Free");
 			}
-			pauseMissionName.text = "Free play";
 		}else
 		{
 			if(LANRIDORFlurry.Instance){

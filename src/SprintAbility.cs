@@ -63,7 +63,7 @@ public class SprintAbility : PassiveAbility
 			}
 			// Below 0.5 endurance sprint is shut off; Enable refuses under the same threshold, so
 			// the two checks must move together.
-			if (endurance.Value <= 0.5f)
+			else if (endurance.Value <= 0.5f)
 			{
 				button.interactable = false;
 				DisableAll();

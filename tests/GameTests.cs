@@ -77,6 +77,17 @@ public class GameTests : SceneTest
 		Reload();
 		Assert.Equal(0, Get<Health>("Player/Health").level);
 		Assert.False(Get<FlyAbility>("Player/FlyAbility").active);
+
+		Get<UpgradableAbility>("AbilitiesShop/Health").ability = null;
+		PlayerPrefs.SetInt("Ability_Health_skin1_level", 2);
+		Get<AbilitiesShop>("AbilitiesShop").OnChange();
+		Assert.Equal(2, Get<Health>("Player/Health").level);
+
+		PlayerPrefs.SetInt("Ability_FlyAbility_skin0_bought", 1);
+		Run("click SkinsButton");
+		Run("click Tiles/SkinItem");
+		Run("click AbilitiesButton");
+		Assert.True(Get<FlyAbility>("Player/FlyAbility").active);
 	}
 
 	[Fact]
@@ -157,6 +168,11 @@ public class GameTests : SceneTest
 		Assert.Equal(3, mission.tasks.Count);
 		Assert.Equal(2, mission.currentTask);
 		Assert.True(GameScene.Find("Mission2").activeSelf);
+
+		Get<AgeAbility>("Player/AgeAbility").selected = 0;
+		Frames(2);
+		Assert.Equal("Mission0", Mission.Instance.name);
+		Assert.Equal(0, Mission.Instance.currentTask);
 	}
 
 	[Fact]
