@@ -33,13 +33,13 @@ public class StartTwineData : MonoBehaviour
 		try
 		{
 			// The current Activity is passed as both of the first two arguments to the SDK's Init.
-			using (AndroidJavaClass androidJavaClass1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 				{
-					AndroidJavaObject androidJavaObject1 = androidJavaClass1.GetStatic<AndroidJavaObject>("currentActivity");
+					AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			
-					using (AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("com.userdata.UserData"))
+					using (AndroidJavaClass userData = new AndroidJavaClass("com.userdata.UserData"))
 					{
-						androidJavaClass2.CallStatic("Init",androidJavaObject1,androidJavaObject1,twineDataTag,twineDataToken);
+						userData.CallStatic("Init",currentActivity,currentActivity,twineDataTag,twineDataToken);
 					}             
 				}
 		}catch(System.Exception e)
