@@ -54,8 +54,7 @@ public class Health : StatAbility {
 		Rigidbody rb = animal.GetComponent<Rigidbody>();
 		rb.constraints = RigidbodyConstraints.FreezeRotation;
 
-		Image priceFader = UIController.Instance.damageFader;
-		priceFader.color = new Color(1, 1, 1, 0f);
+		UIController.Instance.damageFader.color = new Color(1, 1, 1, 0f);
 
 		Value = maxValue;
 
