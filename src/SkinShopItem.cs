@@ -54,8 +54,7 @@ public class SkinShopItem : ShopItem
 
 			// The raw name and description are overwritten by their localized text, used as keys.
 			skinName.text = LANRIDORLocalization.Instance.GetText(skin.name);	
-			var parseKey = LANRIDORLocalization.Instance.GetText(skin.description);	
-			descriptionText.text = parseKey;
+			descriptionText.text = LANRIDORLocalization.Instance.GetText(skin.description);	
 		}
 	}
 
@@ -82,8 +81,7 @@ public class SkinShopItem : ShopItem
 			descriptionText.text = skin.description;
 
 			skinName.text = LANRIDORLocalization.Instance.GetText(skin.name);	
-			var parseKey = LANRIDORLocalization.Instance.GetText(skin.description);	
-			descriptionText.text = parseKey;
+			descriptionText.text = LANRIDORLocalization.Instance.GetText(skin.description);	
 		}
 	}
 }
