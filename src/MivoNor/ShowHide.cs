@@ -11,21 +11,21 @@ namespace MivoNor
 		public GameObject btn1;
 		public GameObject btn2;
 		public GameObject btn3;
-		bool b;
+		bool menuOpen;
 		void Update()
 		{
-			b = false;
+			menuOpen = false;
 			for (int i = 0; i < menu.Length; i++)
 			{
 				// activeSelf ignores parents, so a menu under an inactive parent still counts as
 				// open.
 				if (menu[i] != null && menu[i].activeSelf)
 				{
-					b = true;
+					menuOpen = true;
 				}
 			}
 
-			if (b)
+			if (menuOpen)
 			{
 				if (btn1 != null)
 				{
